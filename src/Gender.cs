@@ -1,0 +1,7 @@
+/// <summary>
+/// UNKNOW is the first member, so a default Gender value is unknown.
+/// </summary>
+public enum Gender
+{
+    UNKNOW,MALE,FEMALE
+}
