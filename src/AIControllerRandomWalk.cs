@@ -16,8 +16,8 @@ public class AIControllerRandomWalk
     /// </summary>
     public float UpdateIntervalTime { get; set; } = 2.0f;
 
-    private readonly Quaternion leftTurn = Quaternion.Euler(0, 5, 0);
-    private Quaternion rightTurn = Quaternion.Euler(0, -5, 0);
+    private readonly Quaternion leftTurn = Quaternion.Euler(0, -5, 0);
+    private Quaternion rightTurn = Quaternion.Euler(0, 5, 0);
 
     /// <summary>
     /// Must run before Update, since input and character are used there without null checks.

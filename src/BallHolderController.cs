@@ -235,10 +235,9 @@ public class BallHolderController : MonoBehaviour
         }
 
         Vector3 dir = input.Direction;
-        // Squaring the x and y magnitude while keeping the sign softens small inputs; z is not
-        // squared.
+        // Squaring the x and z magnitude while keeping the sign softens small inputs.
         dir.x = Mathf.Abs(dir.x) * dir.x;
-        dir.y = Mathf.Abs(dir.y) * dir.y;
+        dir.z = Mathf.Abs(dir.z) * dir.z;
 
         if (dir.magnitude > 0)
         {

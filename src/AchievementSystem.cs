@@ -1,0 +1,9 @@
+/// <summary>
+/// The game's achievements.
+/// </summary>
+public class AchievementSystem
+{
+    public class Achievement
+    {
+    }
+}

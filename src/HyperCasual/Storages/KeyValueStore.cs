@@ -1,0 +1,9 @@
+namespace HyperCasual.Storages
+{
+    /// <summary>
+    /// A store of values by key, handed out by IKeyValueStoreRepository.
+    /// </summary>
+    public class KeyValueStore
+    {
+    }
+}
