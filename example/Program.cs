@@ -10,7 +10,7 @@ public static class Program
     public static int Main(string[] args)
     {
         var seconds = args.Length > 0 ? float.Parse(args[0]) : 60;
-        var characters = Scene.Build(args.Length > 1 ? int.Parse(args[1]) : 1);
+        var characters = Scene.Build(args.Length > 1 ? int.Parse(args[1]) : 4);
         foreach (var character in characters)
         {
             var name = character.PlayerName;

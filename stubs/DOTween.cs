@@ -59,19 +59,20 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration) =>
-            new Tweener(() => target.position.x, v => target.position = new Vector3(v, target.position.y, target.position.z), endValue, duration);
-
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
-            new Tweener(() => target.position.y, v => target.position = new Vector3(target.position.x, v, target.position.z), endValue, duration);
-
-        public static Tweener DOMoveZ(this Transform target, float endValue, float duration) =>
-            new Tweener(() => target.position.z, v => target.position = new Vector3(target.position.x, target.position.y, v), endValue, duration);
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration) => Move(target, 0, endValue, duration);
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) => Move(target, 1, endValue, duration);
+        public static Tweener DOMoveZ(this Transform target, float endValue, float duration) => Move(target, 2, endValue, duration);
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
             new Tweener(() => target.localPosition.y, v => target.localPosition = new Vector3(target.localPosition.x, v, target.localPosition.z), endValue, duration);
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) =>
             new Tweener(() => target.localScale.x, v => target.localScale = Vector3.one * v, endValue, duration);
+
+        static Tweener Move(Transform target, int axis, float endValue, float duration) => new Tweener(() => target.position[axis], v =>
+        {
+            var p = target.position;
+            target.position = new Vector3(axis == 0 ? v : p.x, axis == 1 ? v : p.y, axis == 2 ? v : p.z);
+        }, endValue, duration);
     }
 }

@@ -33,11 +33,13 @@ static class Round
         }
     }
 
-    /// <summary>Puts a character on the ground at x, z facing the direction given.</summary>
+    /// <summary>Puts a character on the ground at x, z facing the direction given; its held ball
+    /// follows in the frame that this steps.</summary>
     public static void Place(BallHolderController character, float x, float z, Vector3 facing)
     {
         character.transform.position = new Vector3(x, 0, z);
         character.transform.rotation = Quaternion.LookRotation(facing, Vector3.up);
         character.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        EngineLoop.Step();
     }
 }

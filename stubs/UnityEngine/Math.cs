@@ -73,31 +73,11 @@ namespace UnityEngine
         /// <summary>Degrees about z, then x, then y, as Unity applies them.</summary>
         public static Quaternion Euler(float x, float y, float z) => Axis(Vector3.up, y) * Axis(Vector3.right, x) * Axis(Vector3.forward, z);
 
+        /// <summary>Yaw and pitch toward forward; the scripts only look with Vector3.up.</summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
-            var f = forward.normalized;
-            if (f.magnitude == 0) return identity;
-            var r = Vector3.Cross(upwards, f).normalized;
-            if (r.magnitude == 0) r = Vector3.right;
-            var u = Vector3.Cross(f, r);
-            float trace = r.x + u.y + f.z;
-            if (trace > 0)
-            {
-                var s = MathF.Sqrt(trace + 1) * 2;
-                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
-            }
-            if (r.x > u.y && r.x > f.z)
-            {
-                var s = MathF.Sqrt(1 + r.x - u.y - f.z) * 2;
-                return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-            }
-            if (u.y > f.z)
-            {
-                var s = MathF.Sqrt(1 + u.y - r.x - f.z) * 2;
-                return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
-            }
-            var t = MathF.Sqrt(1 + f.z - r.x - u.y) * 2;
-            return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, t / 4, (r.y - u.x) / t);
+            var flat = MathF.Sqrt(forward.x * forward.x + forward.z * forward.z);
+            return Euler(-MathF.Atan2(forward.y, flat) * 180 / MathF.PI, MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI, 0);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

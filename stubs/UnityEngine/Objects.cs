@@ -16,28 +16,22 @@ namespace UnityEngine
 
         public override string ToString() => name;
 
-        /// <summary>Clones the original's GameObject with its components and children; references
-        /// inside the cloned tree point at the clones, as Unity does.</summary>
+        /// <summary>Clones the original's GameObject with its components.</summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             var source = original is Component component ? component.gameObject : original as GameObject;
-            var clones = new Dictionary<Object, Object>();
-            var copy = source.Clone(clones);
-            foreach (var clone in clones.Values.OfType<Component>())
+            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+            copy.components.Clear();
+            foreach (var part in source.components)
             {
-                for (var type = clone.GetType(); type != typeof(Object); type = type.BaseType)
-                {
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (field.GetValue(clone) is Object value && clones.TryGetValue(value, out var replaced))
-                        {
-                            field.SetValue(clone, replaced);
-                        }
-                    }
-                }
+                var clone = (Component)part.MemberwiseClone();
+                clone.gameObject = copy;
+                if (clone is MonoBehaviour script) script.awoken = script.started = false;
+                if (clone is Transform cloned) cloned.Detach();
+                copy.components.Add(clone);
             }
             copy.transform.SetParent(parent, worldPositionStays);
-            return (T)clones[original];
+            return original is Component ? (T)(Object)copy.components[source.components.IndexOf(original as Component)] : (T)(Object)copy;
         }
 
         public static void Destroy(Object obj)
@@ -57,8 +51,6 @@ namespace UnityEngine
             }
             obj.destroyed = true;
         }
-
-        internal Object CloneObject() => (Object)MemberwiseClone();
     }
 
     public class Component : Object
@@ -111,7 +103,7 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool activeSelf { get; private set; } = true;
+        public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
@@ -132,27 +124,6 @@ namespace UnityEngine
             component.gameObject = this;
             components.Add(component);
             return component;
-        }
-
-        internal GameObject Clone(Dictionary<Object, Object> clones)
-        {
-            var copy = new GameObject(name) { tag = tag, layer = layer, activeSelf = activeSelf };
-            copy.components.Clear();
-            clones[this] = copy;
-            foreach (var component in components)
-            {
-                var clone = (Component)component.CloneObject();
-                clone.gameObject = copy;
-                if (clone is MonoBehaviour script) script.awoken = script.started = false;
-                if (clone is Transform cloned) cloned.Detach();
-                copy.components.Add(clone);
-                clones[component] = clone;
-            }
-            foreach (var child in transform.children)
-            {
-                child.gameObject.Clone(clones).transform.SetParent(copy.transform, false);
-            }
-            return copy;
         }
     }
 
