@@ -8,7 +8,7 @@ public class BallTests
     public void LandedCharacterGetsABallThatGrowsAsItMovesByItsInput()
     {
         var c = Start(stay: true)[1];
-        Until(() => c.transform.position.y == 0);
+        Until(() => Mathf.Abs(c.transform.position.y) < 0.01f);
         Run(0.4f);
         Assert.Null(c.heldBall);
         Run(0.2f);
