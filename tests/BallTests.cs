@@ -56,18 +56,26 @@ public class BallTests
         Assert.True(c.heldBall != null && c.heldBall != ball);
     }
 
-    [Fact]
-    public void ThrownBallKnocksTheTargetAndBreaksItsBall()
+    /// <summary>Throws a ball of about 1 from 2 behind the origin at a character 2 ahead of it.</summary>
+    static (BallHolderController, BallHolderController, SnowBall, SnowBall) Throw(Vector3 targetFacing)
     {
         var characters = Start(stay: true);
         var (thrower, target) = (characters[1], characters[2]);
         Run(3.5f);
         Place(thrower, 0, -2, Vector3.forward);
-        Place(target, 0, 2, Vector3.forward);
-        var (ball, targetBall, hits) = (thrower.heldBall, target.heldBall, 0);
-        thrower.OnHitSnowballToPlayer += () => hits++;
+        Place(target, 0, 2, targetFacing);
+        var (ball, targetBall) = (thrower.heldBall, target.heldBall);
         ball.UpdateSize(5);
         thrower.Shoot();
+        return (thrower, target, ball, targetBall);
+    }
+
+    [Fact]
+    public void ThrownBallKnocksTheTargetAndBreaksItsBall()
+    {
+        var (thrower, target, ball, targetBall) = Throw(Vector3.forward);
+        var hits = 0;
+        thrower.OnHitSnowballToPlayer += () => hits++;
         Until(() => hits == 1, 2);
         EngineLoop.Step();
         Assert.Same(thrower, target.lastBlowPlayer);
@@ -81,17 +89,10 @@ public class BallTests
     [Fact]
     public void BallsThatMeetBothBreakAndTheHolderGetsANewOne()
     {
-        var characters = Start(stay: true);
-        var (thrower, target) = (characters[1], characters[2]);
-        Run(3.5f);
-        Place(thrower, 0, -3, Vector3.forward);
-        Place(target, 0, 3, -Vector3.forward);
-        var (ball, targetBall, meets) = (thrower.heldBall, target.heldBall, 0);
+        var (thrower, target, ball, targetBall) = Throw(-Vector3.forward);
+        var meets = 0;
         thrower.OnHitSnowballToSnowball += () => meets++;
-        ball.UpdateSize(5);
-        thrower.Shoot();
         Until(() => meets == 1, 2);
-
         Assert.False(ball.gameObject.activeSelf || targetBall.gameObject.activeSelf);
         Assert.Null(target.lastBlowPlayer);
         Run(0.6f);
