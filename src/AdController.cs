@@ -36,8 +36,10 @@ public class AdController : SingletonMonoBehaviour<AdController>
             string interstitialUnitId = "YOUR_INTERSTITIAL_CODE_ID";
             if (AdManager.Instance.canShowAd(interstitialUnitId))
             {
-                // Close and dismiss can both fire for one ad, which would run the callback twice;
-                // only dismiss records the interstitial time.
+                // Close and dismiss can both fire for one ad, so the callback runs only for the
+                // first; only dismiss records the interstitial time.
+                Action pending = action;
+                action = () => { pending?.Invoke(); pending = null; };
                 AdManager.Instance.ShowInterstitialWithKey(interstitialUnitId, new TTAdShowListener
                 {
                     onErrorListener = (codeId, message) =>
@@ -80,6 +82,8 @@ public class AdController : SingletonMonoBehaviour<AdController>
             string interstitialUnitId = "YOUR_INTERSTITIAL_CODE_ID";
             if (AdManager.Instance.canShowAd(interstitialUnitId))
             {
+                Action pending = action;
+                action = () => { pending?.Invoke(); pending = null; };
                 AdManager.Instance.ShowInterstitialWithKey(interstitialUnitId, new TTAdShowListener
                 {
                     onErrorListener = (codeId, message) =>
@@ -115,10 +119,12 @@ public class AdController : SingletonMonoBehaviour<AdController>
         string rewardedVideoUnitId = "YOUR_REWARDED_VIDEO_CODE_ID";
         if (AdManager.Instance.canShowAd(rewardedVideoUnitId))
         {
+            bool completed = false;
             AdManager.Instance.ShowRewardBasedVideoWithKey(rewardedVideoUnitId, new TTAdShowListener
             {
                 onCompleteListener = (codeId) =>
                 {
+                    completed = true;
                     // Completion grants the reward; error or dismiss without completion counts as
                     // failure.
                     ShowReward = true;
@@ -131,7 +137,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                 },
                 onDissmissListener = (codeId) =>
                 {
-                    failure();
+                    if (!completed) failure();
                 },
             });
             AdManager.Instance.preloadAd();
@@ -146,10 +152,12 @@ public class AdController : SingletonMonoBehaviour<AdController>
         string rewardedVideoUnitId = "YOUR_REWARDED_VIDEO_CODE_ID";
         if (AdManager.Instance.canShowAd(rewardedVideoUnitId))
         {
+            bool completed = false;
             AdManager.Instance.ShowRewardBasedVideoWithKey(rewardedVideoUnitId, new TTAdShowListener
             {
                 onCompleteListener = (codeId) =>
                 {
+                    completed = true;
                     ShowReward = true;
                     AdManager.Instance.OnRewardedVideoReceivedRewad();
                     success();
@@ -160,7 +168,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                 },
                 onDissmissListener = (codeId) =>
                 {
-                    failure();
+                    if (!completed) failure();
                 },
             });
             AdManager.Instance.preloadAd();
@@ -175,10 +183,12 @@ public class AdController : SingletonMonoBehaviour<AdController>
         string rewardedVideoUnitId = "YOUR_REWARDED_VIDEO_CODE_ID";
         if (AdManager.Instance.canShowAd(rewardedVideoUnitId))
         {
+            bool completed = false;
             AdManager.Instance.ShowRewardBasedVideoWithKey(rewardedVideoUnitId, new TTAdShowListener
             {
                 onCompleteListener = (codeId) =>
                 {
+                    completed = true;
                     ShowReward = true;
                     AdManager.Instance.OnRewardedVideoReceivedRewad();
                     success();
@@ -189,7 +199,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                 },
                 onDissmissListener = (codeId) =>
                 {
-                    failure();
+                    if (!completed) failure();
                 },
             });
             AdManager.Instance.preloadAd();

@@ -62,11 +62,11 @@ public class BallHolderController : MonoBehaviour
 
         onGroundConditionLayerMask = LayerMask.GetMask(new string[] { "FieldCollider" });
 
-        // Dead and kill state are reset when each countdown starts.
+        // Dead, kill and last-hitter state are reset when each countdown starts.
         StateManager.CountDown.OnStart.Subscribe(_ =>
         {
             Init();
-        });
+        }).AddTo(this);
         // Handler on the killer: it grows by 0.5 times the victim's kill count plus one, so
         // killing a victim with 2 kills adds 1.5 to the scale.
         OnKillPlayer += (int enemyKillCount) =>
@@ -98,7 +98,7 @@ public class BallHolderController : MonoBehaviour
                 }
             }
             catch (Exception) { }
-        });
+        }).AddTo(this);
     }
 
     private void OnTriggerEnter(Collider other)
@@ -201,6 +201,7 @@ public class BallHolderController : MonoBehaviour
         isStanding = true;
         isDead = false;
         killCount = 0;
+        lastBlowPlayer = null;
     }
 
     void UpdateStatus()

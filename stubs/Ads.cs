@@ -1,6 +1,7 @@
 // Stand-in for the ad network (HyperCasual.Ads): no ads are fetched or shown. An ad is ready after
-// Init or preloadAd, showing one uses it up, and a simulated viewer closes interstitials and
-// watches rewarded videos to the end unless WatchToEnd is switched off.
+// Init or preloadAd, showing one uses it up, and a simulated viewer closes interstitials (close,
+// then dismiss) and watches rewarded videos to the end (complete, then dismiss) unless WatchToEnd
+// is switched off.
 using System;
 
 namespace HyperCasual.Ads
@@ -33,13 +34,15 @@ namespace HyperCasual.Ads
         public void ShowInterstitialWithKey(string key, TTAdShowListener listener)
         {
             (ready, ShownCount) = (false, ShownCount + 1);
+            listener.onCloseListener?.Invoke(key);
             listener.onDissmissListener?.Invoke(key);
         }
 
         public void ShowRewardBasedVideoWithKey(string key, TTAdShowListener listener)
         {
             (ready, ShownCount) = (false, ShownCount + 1);
-            (WatchToEnd ? listener.onCompleteListener : listener.onDissmissListener)?.Invoke(key);
+            if (WatchToEnd) listener.onCompleteListener?.Invoke(key);
+            listener.onDissmissListener?.Invoke(key);
         }
 
         public TimeSpan GetTimeSpanFromLastInterstitial() => DateTime.UtcNow - lastInterstitial;

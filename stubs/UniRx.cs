@@ -1,5 +1,5 @@
 // Stand-in for UniRx, a Unity-only library that is not served, on System.Reactive: a reactive
-// property and an object pool of components.
+// property, subscriptions that end with a game object and an object pool of components.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Subjects;
@@ -29,6 +29,16 @@ namespace UniRx
         {
             observer.OnNext(value);
             return changed.Subscribe(observer);
+        }
+    }
+
+    public static class DisposableExtensions
+    {
+        /// <summary>Disposes the subscription when the component's game object is destroyed.</summary>
+        public static T AddTo<T>(this T disposable, UnityEngine.Component component) where T : IDisposable
+        {
+            component.gameObject.disposables.Add(disposable);
+            return disposable;
         }
     }
 }

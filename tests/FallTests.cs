@@ -54,7 +54,7 @@ public class FallTests
     }
 
     [Fact]
-    public void CountDownRevivesAndBackReturnsTheBallAndStopsTheNext()
+    public void CountDownRevivesAndForgetsTheHitterAndBackReturnsTheBallAndStopsTheNext()
     {
         var characters = Start(stay: true);
         var (victim, killer) = (characters[1], characters[2]);
@@ -65,6 +65,9 @@ public class FallTests
         Until(() => victim.isDead);
         StateManager.Instance.ChangeState(StateManager.CountDown);
         Assert.False(victim.isDead);
+        Assert.Equal(0, killer.killCount);
+        Place(victim, 12, 0, Vector3.forward);
+        Until(() => victim.isDead);
         Assert.Equal(0, killer.killCount);
 
         StateManager.Instance.ChangeState(StateManager.InGame);

@@ -44,6 +44,7 @@ namespace UnityEngine
                 }
                 gameObject.transform.SetParent(null, false);
                 EngineLoop.objects.Remove(gameObject);
+                gameObject.disposables.ForEach(d => d.Dispose());
             }
             else if (obj is Component component)
             {
@@ -92,6 +93,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
+        internal readonly List<IDisposable> disposables = new List<IDisposable>();
 
         public GameObject(string name)
         {
