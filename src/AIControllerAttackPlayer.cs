@@ -14,19 +14,17 @@ public class AIControllerAttackPlayer : AIControllerRandomWalk
             return;
         }
 
-        var p1 = character.heldBall;
-
         // The size threshold is drawn again on every decision, so the switch from fleeing to
         // chasing happens at a varying size between 1.5 and 2.5.
-        if (p1.Size < Random.Range(1.5f, 2.5f))
+        if (character.heldBall.Size < Random.Range(1.5f, 2.5f))
         {
             UpdateIntervalTime = Random.Range(1.0f, 2.5f);
             // Points from the player to this AI; moving along it keeps the AI away while the
             // player is within 3 units.
-            Vector3 boost = input.transform.position - GameRuleController.Instance.Player.transform.position;
-            if (boost.magnitude < 3.0f)
+            Vector3 awayFromPlayer = input.transform.position - GameRuleController.Instance.Player.transform.position;
+            if (awayFromPlayer.magnitude < 3.0f)
             {
-                input.Direction = boost + new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
+                input.Direction = awayFromPlayer + new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
             }
             else
             {
@@ -58,8 +56,8 @@ public class AIControllerAttackPlayer : AIControllerRandomWalk
         var direction = (GameRuleController.Instance.Player.transform.position - input.transform.position).normalized;
         // Throws only when facing within roughly 18 degrees of the player; the cosine of that
         // angle is about 0.95.
-        var aiDugMission = Vector3.Dot(direction, input.transform.forward);
-        if (aiDugMission > 0.95f)
+        var facing = Vector3.Dot(direction, input.transform.forward);
+        if (facing > 0.95f)
         {
             character.Shoot();
         }

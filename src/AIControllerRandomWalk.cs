@@ -17,7 +17,7 @@ public class AIControllerRandomWalk
     public float UpdateIntervalTime { get; set; } = 2.0f;
 
     private readonly Quaternion leftTurn = Quaternion.Euler(0, -5, 0);
-    private Quaternion rightTurn = Quaternion.Euler(0, 5, 0);
+    private readonly Quaternion rightTurn = Quaternion.Euler(0, 5, 0);
 
     /// <summary>
     /// Must run before Update, since input and character are used there without null checks.
@@ -64,13 +64,13 @@ public class AIControllerRandomWalk
             return;
         }
 
-        Vector3 enemyPos = input.Direction.normalized;
+        Vector3 moveDir = input.Direction.normalized;
         // Probes start 0.5 above the character and 2 units ahead along the movement direction.
-        Vector3 charfacingRayOrigin = input.transform.position + Vector3.up * 0.5f + enemyPos * 2;
+        Vector3 charfacingRayOrigin = input.transform.position + Vector3.up * 0.5f + moveDir * 2;
 
         // The short probes reach 1 unit down: front 3 further ahead, left and right 3 to each
         // side.
-        bool charFacingFrontRaycast = Physics.Raycast(charfacingRayOrigin + enemyPos * 3, Vector3.down, out RaycastHit hit, 1, layerMask);
+        bool charFacingFrontRaycast = Physics.Raycast(charfacingRayOrigin + moveDir * 3, Vector3.down, out RaycastHit hit, 1, layerMask);
 
         bool charFacingLeftRaycast = Physics.Raycast(charfacingRayOrigin - input.transform.right * 3, Vector3.down, out hit, 1, layerMask);
 
@@ -80,9 +80,9 @@ public class AIControllerRandomWalk
         // wider side offsets.
         if (!charFacingFrontRaycast && !charFacingLeftRaycast && !charFacingRightRaycast)
         {
-            charfacingRayOrigin += enemyPos * 5;
+            charfacingRayOrigin += moveDir * 5;
 
-            bool charFacingFrontRaycast2 = Physics.Raycast(charfacingRayOrigin + enemyPos * 3, Vector3.down, out hit, 10, layerMask);
+            bool charFacingFrontRaycast2 = Physics.Raycast(charfacingRayOrigin + moveDir * 3, Vector3.down, out hit, 10, layerMask);
 
             bool charFacingLeftRaycast2 = Physics.Raycast(charfacingRayOrigin - input.transform.right * 6, Vector3.down, out hit, 10, layerMask);
 
@@ -111,8 +111,8 @@ public class AIControllerRandomWalk
             // side and restart the decision timer so the new heading is kept.
             if (!charFacingFrontRaycast)
             {
-                var r = UnityEngine.Random.value < 0.5f;
-                input.Direction = new Vector3((r ? -1 : 1) * input.Direction.z, input.Direction.y, (r ? 1 : -1) * input.Direction.x);
+                var turnLeft = Random.value < 0.5f;
+                input.Direction = new Vector3((turnLeft ? -1 : 1) * input.Direction.z, input.Direction.y, (turnLeft ? 1 : -1) * input.Direction.x);
                 timer = 0;
             }
 
@@ -132,7 +132,7 @@ public class AIControllerRandomWalk
 
         // Debug lines for the short probes; after the far branch they are drawn from the moved
         // origin.
-        Debug.DrawLine(charfacingRayOrigin + enemyPos * 3, charfacingRayOrigin + enemyPos * 3 + Vector3.down, Color.red);
+        Debug.DrawLine(charfacingRayOrigin + moveDir * 3, charfacingRayOrigin + moveDir * 3 + Vector3.down, Color.red);
 
         Debug.DrawLine(charfacingRayOrigin - input.transform.right * 3, charfacingRayOrigin - input.transform.right * 3 + Vector3.down, Color.red);
 
@@ -142,14 +142,14 @@ public class AIControllerRandomWalk
 
     protected virtual void ThoughtShooting()
     {
-        var p1 = character.heldBall;
-        if (p1 == null)
+        var ball = character.heldBall;
+        if (ball == null)
         {
             return;
         }
 
         // Throws once the held ball is bigger than a random size between 1.0 and 2.5.
-        if (p1.Size > Random.Range(1.0f, 2.5f))
+        if (ball.Size > Random.Range(1.0f, 2.5f))
         {
             character.Shoot();
         }

@@ -40,7 +40,7 @@ public class AIInputWrapper : ISnowBallInput
         {
             // The upper bound of Range is exclusive, so 2 or 3 gives RandomWalk or AttackPlayer
             // and never Stay.
-            type = (AiType)UnityEngine.Random.Range(2, 4);
+            type = (AiType)Random.Range(2, 4);
         }
 
         switch(type)
