@@ -149,8 +149,8 @@ public class BallHolderController : MonoBehaviour
         // Touching another player pushes the two apart along the line between their centers.
         if (other.gameObject.CompareTag("Player"))
         {
-            var propuls = transform.position - other.transform.position;
-            rigid.AddForce(propuls * 100, ForceMode.Acceleration);
+            var repulsion = transform.position - other.transform.position;
+            rigid.AddForce(repulsion * 100, ForceMode.Acceleration);
         }
     }
 
@@ -229,10 +229,10 @@ public class BallHolderController : MonoBehaviour
         }
         // Speed factor is 2 without a ball; with one it is 0.2/(0.2+size)+1, so size 0.2 gives
         // 1.5, falling toward 1 as the ball grows.
-        float snowBallSize = 2;
+        float speedFactor = 2;
         if(heldBall != null)
         {
-            snowBallSize = 0.2f / (0.2f + heldBall.Size) + 1;
+            speedFactor = 0.2f / (0.2f + heldBall.Size) + 1;
         }
 
         Vector3 dir = input.Direction;
@@ -249,7 +249,7 @@ public class BallHolderController : MonoBehaviour
 
             var pos = transform.position;
             // Larger characters move faster: scale 2 adds 20% speed.
-            rigid.MovePosition(rigid.position + snowBallSize * MoveSensitivity * forward * ((transform.localScale.x - 1) * 0.2f + 1));
+            rigid.MovePosition(rigid.position + speedFactor * MoveSensitivity * forward * ((transform.localScale.x - 1) * 0.2f + 1));
             if (heldBall != null)
             {
                 pos = rigid.position - pos;
@@ -308,10 +308,10 @@ public class BallHolderController : MonoBehaviour
     /// <summary>
     /// Only replaces the ball when the destroyed one is the ball being held.
     /// </summary>
-    public void OnDestroyOwnsBall(SnowBall destroiedBall)
+    public void OnDestroyOwnsBall(SnowBall destroyedBall)
     {
         if (heldBall == null) { return; }
-        if (heldBall != destroiedBall) { return; }
+        if (heldBall != destroyedBall) { return; }
 
         heldBall = null;
         MakeSnowBall();
