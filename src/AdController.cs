@@ -18,7 +18,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
     /// Set once any rewarded video completes and never reset to false in this class, so after the
     /// first reward the roulette-cancel interstitial is always skipped.
     /// </summary>
-    private bool ShowReward = false;
+    private bool rewardWatched = false;
 
     void Start()
     {
@@ -76,9 +76,9 @@ public class AdController : SingletonMonoBehaviour<AdController>
     /// </summary>
     public void ShowInterstisialWhenCancelRewardInRoulette(Action action)
     {
-        if (!ShowReward)
+        if (!rewardWatched)
         {
-            ShowReward = false;
+            rewardWatched = false;
             string interstitialUnitId = "YOUR_INTERSTITIAL_CODE_ID";
             if (AdManager.Instance.canShowAd(interstitialUnitId))
             {
@@ -127,7 +127,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                     completed = true;
                     // Completion grants the reward; error or dismiss without completion counts as
                     // failure.
-                    ShowReward = true;
+                    rewardWatched = true;
                     AdManager.Instance.OnRewardedVideoReceivedRewad();
                     success();
                 },
@@ -158,7 +158,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                 onCompleteListener = (codeId) =>
                 {
                     completed = true;
-                    ShowReward = true;
+                    rewardWatched = true;
                     AdManager.Instance.OnRewardedVideoReceivedRewad();
                     success();
                 },
@@ -189,7 +189,7 @@ public class AdController : SingletonMonoBehaviour<AdController>
                 onCompleteListener = (codeId) =>
                 {
                     completed = true;
-                    ShowReward = true;
+                    rewardWatched = true;
                     AdManager.Instance.OnRewardedVideoReceivedRewad();
                     success();
                 },
