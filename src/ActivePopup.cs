@@ -44,11 +44,11 @@ public class ActivePopup : SingletonMonoBehaviour<ActivePopup>
         obj.transform.localRotation = Quaternion.Euler(10, -150, 5);
         obj.transform.localScale = Vector3.one * 80;
         obj.gameObject.SetActive(true);
-        int popUpdistance = 200;
+        int popUpDistance = 200;
         // Starts 200 units above rest, drops in over 0.6s, stays about 2.9s, then rises back out.
-        transform.localPosition += Vector3.up * popUpdistance;
+        transform.localPosition += Vector3.up * popUpDistance;
         transform.DOLocalMoveY(defPos.y, 0.6f).SetEase(Ease.OutBack);
-        transform.DOLocalMoveY(defPos.y + popUpdistance, 0.6f).SetEase(Ease.InBack).SetDelay(3.5f)
+        transform.DOLocalMoveY(defPos.y + popUpDistance, 0.6f).SetEase(Ease.InBack).SetDelay(3.5f)
             .OnComplete(() =>
             {
                 gameObject.SetActive(false);
